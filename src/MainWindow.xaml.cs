@@ -159,7 +159,7 @@ namespace PersonalSigner.SettingsEditor
             // called once, from OnLoaded.
             foreach (var profile in profiles)
             {
-                var button = CreateProfile(profile);
+                var button = CreateProfileButton(profile);
                 ButtonContainer.Children.Add(button);
             }
         }
@@ -171,11 +171,11 @@ namespace PersonalSigner.SettingsEditor
             // never opened.
             var profile = new Profile { Name = $"Új Profil {++profileCount}" };
             profiles.Add(profile);
-            var button = CreateProfile(profile);
+            var button = CreateProfileButton(profile);
             ButtonContainer.Children.Add(button);
         }
 
-        private Button CreateProfile(Profile profile)
+        private Button CreateProfileButton(Profile profile)
         {
             // Tag holds the profile itself; the click, rename and delete handlers find buttons by
             // comparing this reference.
