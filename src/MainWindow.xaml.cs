@@ -45,7 +45,7 @@ namespace PersonalSigner.SettingsEditor
         public MainWindow()
         {
             InitializeComponent();
-            MultiProfile.ProfileButtonClicked += ProfileControl_SaveButtonClicked;
+            MultiProfile.ProfileButtonClicked += ProfileControl_ProfileButtonClicked;
             MultiProfile.DeleteButtonClicked += ProfileControl_DeleteButtonClicked;
             // Gives the single editor a new profile so its bindings have a target even when none
             // is loaded.
@@ -211,7 +211,7 @@ namespace PersonalSigner.SettingsEditor
             }
         }
 
-        private void ProfileControl_SaveButtonClicked(object sender, Profile profile)
+        private void ProfileControl_ProfileButtonClicked(object sender, Profile profile)
         {
             foreach (var child in ButtonContainer.Children)
             {
